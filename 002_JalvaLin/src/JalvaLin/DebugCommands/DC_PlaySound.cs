@@ -1,0 +1,33 @@
+namespace JalvaLin.DebugCommands
+{
+    public class DC_PlaySound : DebugCommand
+    {
+        /// <summary>
+        /// Constructs and initializes the DebugCommand
+        /// </summary>
+        public DC_PlaySound()
+        {
+            this.Name = "PLAYSOUND";
+            this.HiddenCommand = false;
+            this.Help = "is used to play a specified sound cue";
+        }
+
+        /// <summary>
+        /// Runs the debug command
+        /// </summary>
+        /// <param name="s2">The target name, this is ignored if HiddenCommand is true, this is the first string</param>
+        /// <param name="s3">The actions parameters, this is the second string</param>
+        /// <param name="message">The messages given back when the commadn was not run</param>
+        /// <returns>True if the command executed successfully, false if it failed</returns>
+        public override bool Run(string s2, string s3, ref string message)
+        {
+            if (!Sound.Loaded)
+                Debug.WriteConsoleMessage("Sound has not been loaded", Debug.ConsoleMessageType.Warning);
+            else
+            {
+                Sound.PlaySound(s2, null, false);
+            }
+            return true;
+        }
+    }
+}

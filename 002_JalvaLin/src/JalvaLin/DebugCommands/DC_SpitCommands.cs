@@ -1,0 +1,28 @@
+namespace JalvaLin.DebugCommands
+{
+    public class DC_SpitCommands : DebugCommand
+    {
+        /// <summary>
+        /// Constructs and initializes the DebugCommand
+        /// </summary>
+        public DC_SpitCommands()
+        {
+            this.Name = "SPITCOMMANDS";
+            this.HiddenCommand = false;
+            this.Help = "spits all of the visible debug console commands to DebugCommands.txt";
+        }
+
+        /// <summary>
+        /// Runs the debug command
+        /// </summary>
+        /// <param name="s2">The target name, this is ignored if HiddenCommand is true, this is the first string</param>
+        /// <param name="s3">The actions parameters, this is the second string</param>
+        /// <param name="message">The messages given back when the commadn was not run</param>
+        /// <returns>True if the command executed successfully, false if it failed</returns>
+        public override bool Run(string s2, string s3, ref string message)
+        {
+            Debug.SpitCommands();
+            return true;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using Microsoft.Xna.Framework;
+
+namespace JalvaLin.Menu
+{
+    public class MI_Resolution : MenuItem
+    {
+        public MI_Resolution(MenuPage owner, Vector2 position)
+            : base(owner, position)
+        {
+            Text = "Res: " + Settings.ResToLoadWidth + "x" + Settings.ResToLoadHeight;
+        }
+
+        public override void Execute(GameTime gameTime)
+        {
+            base.Execute(gameTime);
+            Sound.PlaySound("selection_on", null, false);
+
+            Vector2[] array = Engine.GameSkeleton.SupportedResolutions;
+            int selectedResolution = 0;
+            for (int x = 0; x < array.Length; x++)
+            {
+                if ((array[x].X == Settings.ScreenWidth) && (array[x].Y == Settings.ScreenHeight))
+                {
+                    selectedResolution = x;
+                    break;
+                }
+            }
+
+            selectedResolution++;
+
+            if (selectedResolution == array.Length)
+                selectedResolution = 0;
+
+            Settings.ResToLoadWidth = (int)array[selectedResolution].X;
+            Settings.ResToLoadHeight = (int)array[selectedResolution].Y;
+            Text = "Res: " + Settings.ResToLoadWidth + "x" + Settings.ResToLoadHeight + "(Restart)";
+        }
+    }
+}
