@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Storage;
 using System.IO;
 using System.Xml.Serialization;
-using JalvaLin.DataTypes;
 #endregion
 
 namespace JalvaLin

@@ -1,6 +1,5 @@
 using System;
 using JalvaLin;
-using JalvaLin.Pathing;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;

@@ -7,7 +7,6 @@ namespace JalvaLin
 	using Microsoft.Xna.Framework.Graphics;
 
 	using JalvaLin.Helpers;
-	using JalvaLin.Graphics;
 	using JalvaLin.States;
 
 	public abstract class GameBase : State

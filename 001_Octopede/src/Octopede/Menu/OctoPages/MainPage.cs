@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using JalvaLin;
-using JalvaLin.GameEvents;
 using JalvaLin.Menu;
 using Octopede;
 using JalvaLin.States;
