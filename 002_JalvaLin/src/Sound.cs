@@ -172,7 +172,7 @@ namespace JalvaLin
         /// </summary>
         /// <param name="cuename">The Name of the cue to be played</param>
         /// <param name="force">Force to play a duplicate sound</param>
-        public static void PlaySound(string cuename, Cue cue, bool force)
+        public static void PlaySound(string cuename, Cue cue = null, bool force = false)
         {
             if (!Loaded) return;
             if (cue == null || !cue.IsPlaying || force)

@@ -97,6 +97,22 @@ namespace JalvaLin
 		}
 
 		/// <summary>
+		/// ButtonTapped for a player type; a player that is not on a gamepad taps no button.
+		/// </summary>
+		public static bool ButtonTapped(Buttons button, Input.PlayerType player)
+		{
+			return player < PlayerType.Keyboard && ButtonTapped(button, (PlayerIndex)player);
+		}
+
+		/// <summary>
+		/// ButtonTappedResponsive for a player type; a player that is not on a gamepad taps no button.
+		/// </summary>
+		public static bool ButtonTappedResponsive(Buttons button, Input.PlayerType player)
+		{
+			return player < PlayerType.Keyboard && ButtonTappedResponsive(button, (PlayerIndex)player);
+		}
+
+		/// <summary>
 		/// Checks to see if a key was pressed and has just been released.
 		/// The key needs to be released and pushed again to register here.
 		/// </summary>
@@ -484,7 +500,9 @@ namespace JalvaLin
 			Pad3,
 			Pad4,
 			Keyboard,
-			Unset
+			Unset,
+			PC = Keyboard,
+			KeyboardMouse = Keyboard
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace JalvaLin.States
                     Loader.Device = null;
                     stateobject = "GetDevice for Player One";
                     if (!Guide.IsVisible) {
-                        StorageDevice.BeginShowSelector(Input.PrimaryPlayer, DeviceSelected, stateobject); 
+                        StorageDevice.BeginShowSelector((PlayerIndex)Input.PrimaryPlayer, DeviceSelected, stateobject); 
                         b_GuideOnce = true; }
                 }
             }

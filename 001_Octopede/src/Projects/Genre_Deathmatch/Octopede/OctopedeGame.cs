@@ -816,7 +816,7 @@ namespace Octopede
             sf.Reset(position, text, colour, down);
             list_Floats.Add(sf);
         }
-        public void CreateBitSpray(int x, int y, Color colour, GameObject owner)
+        public void CreateBitSpray(int x, int y, Color colour, GameObject owner = null)
         {
             BitSpray bs = pool_Sprays.Fetch();
             bs.Reset(x, y, colour, owner);
@@ -832,7 +832,7 @@ namespace Octopede
             e.Reset(x, y, size, isPlayer, source);
             list_Explosions.Add(e);
         }
-        public void CreateProjectile(int x, int y, Direction dir, ProjectileType type, bool isPlayer)
+        public void CreateProjectile(int x, int y, Direction dir, ProjectileType type, bool isPlayer = false)
         {
             Projectile p = pool_Projectiles.Fetch();
             p.Reset(x, y, dir, type, isPlayer);
@@ -1037,7 +1037,7 @@ namespace Octopede
             b_ShowNameInput = true;
             
             if (!Guide.IsVisible)
-                Guide.BeginShowKeyboardInput(Input.PrimaryPlayer, "Enter your name",
+                Guide.BeginShowKeyboardInput((PlayerIndex)Input.PrimaryPlayer, "Enter your name",
                     "Please enter your name for use on the scores screen", s_LastUsedName,
                     new AsyncCallback(GetPlayerName_XboxCallBack), null);
         }

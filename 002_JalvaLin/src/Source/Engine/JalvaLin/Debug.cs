@@ -538,7 +538,8 @@ namespace JalvaLin
             Error,
             Success,
             SuccessfulCommand,
-            FailedCommand
+            FailedCommand,
+            Good = Success
         }
         #endregion
 

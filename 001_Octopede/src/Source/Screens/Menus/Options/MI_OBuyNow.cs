@@ -61,7 +61,7 @@ namespace Octopede.Menu
             {
                 if (!Guide.IsVisible)
                 {
-                    Guide.ShowMarketplace(Input.PrimaryPlayer);
+                    Guide.ShowMarketplace((PlayerIndex)Input.PrimaryPlayer);
                 }
             }
             catch (Exception)
