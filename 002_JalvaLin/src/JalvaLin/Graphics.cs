@@ -226,7 +226,7 @@ namespace JalvaLin
             parameters["BloomSaturation"].SetValue(BloomProfile.BloomSaturation);
             parameters["BaseSaturation"].SetValue(BloomProfile.BaseSaturation);
 
-            Device.Textures[1] = rt_Scene;
+            parameters["BaseTexture"].SetValue(rt_Scene);
             Viewport viewport = Device.Viewport;
 
             DrawTextureToFullscreen(rt_Bloom1, Settings.ScreenWidth, Settings.ScreenHeight, fx_BloomCombine);

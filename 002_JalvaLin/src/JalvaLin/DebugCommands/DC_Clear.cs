@@ -21,7 +21,7 @@ namespace JalvaLin.DebugCommands
         /// <returns>True if the command executed successfully, false if it failed</returns>
         public override bool Run(string s2, string s3, ref string message)
         {
-            Settings.ApplyDeviceChanges();
+            Debug.ClearConsole();
             return true;
         }
     }

@@ -25,7 +25,7 @@ namespace JalvaLin.DebugCommands
                 Debug.WriteConsoleMessage("Sound has not been loaded", Debug.ConsoleMessageType.Warning);
             else
             {
-                Sound.PlaySound(s2, null, false);
+                Sound.PlaySound(s2.ToLowerInvariant(), null, false);
             }
             return true;
         }

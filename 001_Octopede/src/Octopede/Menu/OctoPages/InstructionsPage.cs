@@ -47,4 +47,27 @@ namespace JalvaLin.Menu
                 v2_InstructionsPosition, Color.White);
         }
     }
+
+    /// <summary>
+    /// The How to play page: the tutorial slides and a way back, laid out on the left like the scores page
+    /// </summary>
+    public class InstructionsPage : MenuPage
+    {
+        public InstructionsPage(MenuPage owner)
+            : base(owner)
+        {
+            Vector2 vPosition = v2_MenuPosition;
+
+            list_Items.Add(new MI_OInstructions(this, vPosition));
+            list_Items.Add(new MI_Back(this, vPosition += ItemOffset));
+
+            owner.AlwaysDrawSelf = false;
+        }
+
+        public override void ExitThisPage()
+        {
+            mp_Owner.AlwaysDrawSelf = true;
+            base.ExitThisPage();
+        }
+    }
 }

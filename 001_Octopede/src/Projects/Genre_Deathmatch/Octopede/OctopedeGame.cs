@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework;
 using Octopede.Menu;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
-using Octopede.Custom;
 
 namespace Octopede
 {
@@ -265,7 +264,7 @@ namespace Octopede
                         f_EndWait -= gameTime.ElapsedGameTime.Milliseconds;
 
                         //this updates the borders to show red
-                        OctopedeBorder.ConstantLights(Custom.LightColour.Red);
+                        OctopedeBorder.ConstantLights(LightColour.Red);
 
                         if (OctoObject.TimeSinceStep == 16 && f_EndWait <= 0)
                         {
@@ -946,7 +945,7 @@ namespace Octopede
             SpawnFood();
             SpawnFood();
 
-            Custom.OctopedeBorder.ActivateLights(Custom.LightColour.Green, 1);
+            OctopedeBorder.ActivateLights(LightColour.Green, 1);
 
             ShowTutorial("controls");
         }
@@ -1014,7 +1013,7 @@ namespace Octopede
 
             //Make the ornamental octoborder look rough
 
-            Octopede.Custom.OctopedeBorder.ConstantLights(Custom.LightColour.Red);
+            OctopedeBorder.ConstantLights(LightColour.Red);
 
             Sound.Fade(false, 1000);
             f_EndWait = 1000;

@@ -245,6 +245,14 @@ namespace JalvaLin
             }
             #endregion
 
+            #region *** DRAW WATERMARK *** //
+
+            if (ShowWaterMark && GameSkeleton.DemoWatermark != null)
+            {
+                Graphics.DrawEmbossString(Loader.Fonts["Debug"], GameSkeleton.DemoWatermark, v2_Watermark, Color.White, Color.Black, 1);
+            }
+            #endregion
+
             if (Engine.Build == Engine.BuildMode.Debug)
             {
                 #region *** DRAW MONITOR LIST *** //
@@ -400,6 +408,14 @@ namespace JalvaLin
             }
 
             WriteConsoleMessage(commandsadded + " commands added, " + commandsskipped + " skipped. " + targetsadded + " targets added, " + targetsskipped + " skipped.", ConsoleMessageType.Message);
+        }
+
+        /// <summary>
+        /// Empties the console of its messages
+        /// </summary>
+        public static void ClearConsole()
+        {
+            list_ConsoleMessages.Clear();
         }
 
         public static void WriteConsoleMessage(string message, ConsoleMessageType type)

@@ -384,4 +384,94 @@ namespace JalvaLin.DebugCommands
         }
     }
 
+    public class DC_Show : DebugCommand
+    {
+        public DC_Show()
+        {
+            Name = "SHOW";
+            HiddenCommand = false;
+
+            Help = "is used to show or hide debug displays";
+
+            list_Targets.Add(new DCT_Show_FPS());
+            list_Targets.Add(new DCT_Show_TitleSafe());
+            list_Targets.Add(new DCT_Show_Bloom());
+        }
+    }
+
+    public class DCT_Show_FPS : DebugCommandTarget
+    {
+        public DCT_Show_FPS()
+        {
+            DebugCommand = "SHOW";
+            Name = "FPS";
+            Help = "Shows or hides the frame rate counter [ON] or [OFF]";
+            HiddenCommand = false;
+        }
+
+        public override bool Run(string param3, ref string message)
+        {
+            if (param3 == "ON" || param3 == "OFF")
+            {
+                Settings.ShowFPS = (param3 == "ON");
+                return true;
+            }
+
+            message = "Error Parsing " + param3 + " into a display setting. Format is [ON] or [OFF]";
+            return false;
+        }
+    }
+
+    public class DCT_Show_TitleSafe : DebugCommandTarget
+    {
+        public DCT_Show_TitleSafe()
+        {
+            DebugCommand = "SHOW";
+            Name = "TITLESAFE";
+            Help = "Shows or hides the title safe area [ON] or [OFF]";
+            HiddenCommand = false;
+        }
+
+        public override bool Run(string param3, ref string message)
+        {
+            if (param3 == "ON" || param3 == "OFF")
+            {
+                Debug.ShowTitleSafe = (param3 == "ON");
+                return true;
+            }
+
+            message = "Error Parsing " + param3 + " into a display setting. Format is [ON] or [OFF]";
+            return false;
+        }
+    }
+
+    public class DCT_Show_Bloom : DebugCommandTarget
+    {
+        public DCT_Show_Bloom()
+        {
+            DebugCommand = "SHOW";
+            Name = "BLOOM";
+            Help = "Forces bloom [ON] or [OFF], or leaves it to each screen with [NONE]";
+            HiddenCommand = false;
+        }
+
+        public override bool Run(string param3, ref string message)
+        {
+            switch (param3)
+            {
+                case "ON":
+                    Graphics.ForceBloom = Graphics.Preference.On;
+                    return true;
+                case "OFF":
+                    Graphics.ForceBloom = Graphics.Preference.Off;
+                    return true;
+                case "NONE":
+                    Graphics.ForceBloom = Graphics.Preference.None;
+                    return true;
+            }
+
+            message = "Error Parsing " + param3 + " into a bloom setting. Format is [ON], [OFF] or [NONE]";
+            return false;
+        }
+    }
 }
