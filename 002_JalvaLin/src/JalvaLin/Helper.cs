@@ -174,7 +174,7 @@ namespace JalvaLin
             string sm = minutes.ToString() + ":";
             string sh = hours.ToString() + ":";
 
-            if (minutes > 0 && sse.Length == 1) sse = "0" + sse;
+            if (sse.Length == 1) sse = "0" + sse;
             if (hours > 0 && sm.Length == 2) sm = "0" + sm;
 
             string time = "";
