@@ -13,6 +13,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         private static string s_KeyboardTitle;
         private static string s_KeyboardText;
         private static string s_WindowTitle;
+        private static bool b_EnterDown;
 
         /// <summary>
         ///   The window the keyboard input is typed into (set by GamerServicesComponent)
@@ -59,7 +60,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         /// <summary>
         ///   Starts taking text typed into the game window, starting from defaultText; the window title shows the prompt
-        ///   and the text so far. Enter completes it (calling the callback).
+        ///   and the text so far. Enter completes it (calling the callback) once let go.
         /// </summary>
         public static IAsyncResult BeginShowKeyboardInput(PlayerIndex player, string title, string description, string defaultText,
             AsyncCallback callback, object state)
@@ -82,7 +83,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         }
 
         /// <summary>
-        ///   The window's text input while the keyboard input is visible: Backspace deletes, Enter completes
+        ///   The window's text input while the keyboard input is visible: Backspace deletes, Enter completes (see Update)
         /// </summary>
         internal static void TextInput(object sender, TextInputEventArgs e)
         {
@@ -91,9 +92,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
             if (e.Key == Keys.Enter)
             {
-                Window.Title = s_WindowTitle;
-                IsVisible = false;
-                result_Keyboard.Complete(s_KeyboardText, false);
+                b_EnterDown = true;
                 return;
             }
 
@@ -107,6 +106,21 @@ namespace Microsoft.Xna.Framework.GamerServices
                 s_KeyboardText += e.Character;
             }
             ShowKeyboardText();
+        }
+
+        /// <summary>
+        ///   Completes the keyboard input once the Enter that ended it is let go, so the game does not take that Enter
+        ///   as its own tap (the Guide's keyboard held the keys while it was shown)
+        /// </summary>
+        internal static void Update()
+        {
+            if (b_EnterDown && Keyboard.GetState().IsKeyUp(Keys.Enter))
+            {
+                b_EnterDown = false;
+                Window.Title = s_WindowTitle;
+                IsVisible = false;
+                result_Keyboard.Complete(s_KeyboardText, false);
+            }
         }
 
         private static void ShowKeyboardText()

@@ -24,6 +24,7 @@ namespace Octopede.Menu
         private List<MenuItem> mi_Items = new List<JalvaLin.Menu.MenuItem>();
 
         private int i_FrameWait = 0;
+        private System.TimeSpan ts_LastUpdate;
 
         /// <summary>
         ///   Constructor
@@ -49,6 +50,11 @@ namespace Octopede.Menu
         /// </summary>
         public void Update(GameTime gameTime)
         {
+            // The page was shut since its last update (the game resumed by Escape): count the wait afresh
+            if (gameTime.TotalGameTime - ts_LastUpdate > gameTime.ElapsedGameTime)
+                i_FrameWait = 0;
+            ts_LastUpdate = gameTime.TotalGameTime;
+
             i_FrameWait++;
 
             if (Input.Controls_MenuLeft())
