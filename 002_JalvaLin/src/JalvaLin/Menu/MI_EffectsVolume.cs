@@ -1,47 +1,27 @@
 #region Using Statements
-using System;
 using Microsoft.Xna.Framework;
 #endregion
 
 namespace JalvaLin.Menu
 {
-    public class MI_EffectsVolume : MenuItem
+    /// <summary>
+    /// Left and Right turn the effects volume down and up in steps of 0.1, as MI_MusicVolume does the music's
+    /// </summary>
+    public class MI_EffectsVolume : MI_MusicVolume
     {
+        #region Properties
+
+        protected override float Volume { get { return Settings.EffectsVolume; } set { Settings.EffectsVolume = value; } }
+
+        protected override string Label { get { return "Effects Volume"; } }
+
+        #endregion
         #region Constructor
 
         public MI_EffectsVolume(MenuPage owner, Vector2 position) : base(owner, position)
         {
-            SetText();
         }
 
-        #endregion
-        #region Methods
-
-        /// <summary>
-        /// Left and Right turn the volume down and up in steps of 0.1
-        /// </summary>
-        public override void GotFocus(GameTime gameTime)
-        {
-            base.GotFocus(gameTime);
-
-            if (Input.Controls_MenuLeft())
-            {
-                Settings.EffectsVolume = MathHelper.Clamp((float)Math.Round(Settings.EffectsVolume - 0.1f, 1), 0f, 1f);
-                Sound.PlaySound("selection_down");
-                SetText();
-            }
-            else if (Input.Controls_MenuRight())
-            {
-                Settings.EffectsVolume = MathHelper.Clamp((float)Math.Round(Settings.EffectsVolume + 0.1f, 1), 0f, 1f);
-                Sound.PlaySound("selection_up");
-                SetText();
-            }
-        }
-
-        private void SetText()
-        {
-            Text = "Effects Volume: " + (int)Math.Round(Settings.EffectsVolume * 10f) + " / 10";
-        }
         #endregion
     }
 }

@@ -7,6 +7,16 @@ namespace JalvaLin.Menu
 {
     public class MI_MusicVolume : MenuItem
     {
+        #region Properties
+
+        /// <summary>
+        /// The volume this item changes
+        /// </summary>
+        protected virtual float Volume { get { return Settings.MusicVolume; } set { Settings.MusicVolume = value; } }
+
+        protected virtual string Label { get { return "Music Volume"; } }
+
+        #endregion
         #region Constructor
 
         public MI_MusicVolume(MenuPage owner, Vector2 position) : base(owner, position)
@@ -26,21 +36,21 @@ namespace JalvaLin.Menu
 
             if (Input.Controls_MenuLeft())
             {
-                Settings.MusicVolume = MathHelper.Clamp((float)Math.Round(Settings.MusicVolume - 0.1f, 1), 0f, 1f);
+                Volume = MathHelper.Clamp((float)Math.Round(Volume - 0.1f, 1), 0f, 1f);
                 Sound.PlaySound("selection_down");
                 SetText();
             }
             else if (Input.Controls_MenuRight())
             {
-                Settings.MusicVolume = MathHelper.Clamp((float)Math.Round(Settings.MusicVolume + 0.1f, 1), 0f, 1f);
+                Volume = MathHelper.Clamp((float)Math.Round(Volume + 0.1f, 1), 0f, 1f);
                 Sound.PlaySound("selection_up");
                 SetText();
             }
         }
 
-        private void SetText()
+        protected void SetText()
         {
-            Text = "Music Volume: " + (int)Math.Round(Settings.MusicVolume * 10f) + " / 10";
+            Text = Label + ": " + (int)Math.Round(Volume * 10f) + " / 10";
         }
         #endregion
     }
