@@ -16,14 +16,13 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job1_StartsThroughLogoAndSplashToTheMainMenu()
+        public void Job1_StartsThroughLogoAndSplashToTheMainMenu_ByKeys()
         {
-            game.Until(() => Engine.State == Engine.GameState.Logo, 100);
-            game.Key("space");
-            game.Until(() => Engine.State == Engine.GameState.Splash, 100);
-            game.Key("space");
-            game.Until(() => Engine.State == Engine.GameState.Menu, 100);
+            Assert.Equal(new[] { Engine.GameState.Logo, Engine.GameState.Splash, Engine.GameState.Menu }, game.Start());
             Assert.IsType<MenuState>(game.Run(() => Engine.Instance.ActiveState));
+            MainPage main = game.MainMenu();
+            Assert.Equal(new[] { "Start Game", "How to play", "Statistics", "Options", "Credits", "Buy Now", "Exit" },
+                game.Run(() => GameFixture.Items(main).ConvertAll(i => i.Text)));
         }
     }
 }
