@@ -288,7 +288,7 @@ namespace Octopede
 
     public class E_JugHead: Enemy
     {
-        public E_JugHead(int x, int y): base(x, y) { }
+        public E_JugHead(int x, int y): base(x, y) { s_Name = "juggernaught"; }
 
         public override void DoDamage(int damage)
         {

@@ -945,6 +945,7 @@ namespace Octopede
             SpawnFood();
             SpawnFood();
 
+            OctopedeBorder.ConstantLights(LightColour.Green);
             OctopedeBorder.ActivateLights(LightColour.Green, 1);
 
             ShowTutorial("controls");
