@@ -319,13 +319,16 @@ namespace Octopede.Tests
             return Run(() => { Settings.FastLoad = false; return OctopedeGame.Instance; });
         }
 
-        /// <summary>Moves the food to the top row, out of the way of the player (who starts in the middle heading down).</summary>
+        /// <summary>Moves the food to the top row, out of the way of the player (who starts in the middle heading down), and
+        /// takes off the tail any food met in the frames before gave.</summary>
         public void ParkFood()
         {
             Run(() =>
             {
                 for (int i = 0; i < E_Pickup.Foods.Count; i++)
                     E_Pickup.Foods[i].Pawn.SetPosition(i, 0);
+                while (OctopedeGame.Instance.Player.TailLength > 0)
+                    OctopedeGame.Instance.Player.RemoveBackTailPiece(true);
             });
         }
 
