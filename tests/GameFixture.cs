@@ -60,7 +60,6 @@ namespace Octopede.Tests
         {
             Directory.CreateDirectory(DataHome);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
-            Environment.SetEnvironmentVariable("ALSOFT_DRIVERS", "null");
             thread = new Thread(() =>
             {
                 try
