@@ -171,7 +171,7 @@ namespace Octopede.Tests
         /// <summary>Types the text as the window's text input (the keyboard input prompt reads it), then Return.</summary>
         public void TypeLine(string text)
         {
-            Xdotool("type --delay 60", text);
+            Xdotool("type --delay 60", "\"" + text + "\"");
             Key("Return");
         }
 

@@ -269,15 +269,15 @@ namespace Octopede.Tests
                     g.Player.DoDamage(1);
                 });
                 game.Until(() => Guide.IsVisible, 300);
-                game.TypeLine("Tester");
+                game.TypeLine("Tess Ter"); // a name of two words
                 game.Until(() => !Guide.IsVisible, 60);
                 game.Frames(3);
 
                 List<OctoStat> stats = game.Run(() => OctopedeSkeleton.Stats);
-                Assert.Equal(("9. Tester", 8389632), (stats[8].Name, stats[8].Value));
+                Assert.Equal(("9. Tess Ter", 8389632), (stats[8].Name, stats[8].Value));
                 Assert.Equal(("10. Robin", 8388608), (stats[9].Name, stats[9].Value));
                 Assert.Equal(1, stats.Single(s => s.Reference == "game_number").Value);
-                Assert.Contains("9. Tester", File.ReadAllText(GameFixture.DataFile("OctoStats.xml")));
+                Assert.Contains("9. Tess Ter", File.ReadAllText(GameFixture.DataFile("OctoStats.xml")));
 
                 Assert.True(game.Run(() => g.GameEnded), "the game over page stays once the name is entered");
                 MenuPage page = GameFixture.Get<MenuPage>(g, "mp_GameOver");
@@ -332,6 +332,9 @@ namespace Octopede.Tests
 
             game.Type("HELLO\n");
             Assert.Equal(new[] { "HELLO", "Why are you trying to talk to a computer?" }, game.ConsoleLines().Take(2));
+
+            game.Type("OCTO JUG\nOCTO JUG\n"); // one juggernaught at a time
+            Assert.Equal(1, game.Run(() => g.Enemies.OfType<E_Juggernaught>().Count()));
 
             game.Type("CLEAR\n");
             Assert.Equal(new[] { "CLEAR" }, game.ConsoleLines());

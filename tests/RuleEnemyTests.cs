@@ -8,7 +8,7 @@ namespace Octopede.Tests
 {
     /// <summary>
     /// Enemy path finding (Enemy.SetDirectionFromCoordinates, the firewall check in Enemy.Step) and E_Firewall.Obstructed,
-    /// through the stalker, which hunts the player's head. Each test works in one go on the engine's thread on a loaded
+    /// through the stalker, which hunts the player's head, and the replicator's choice of food or head. Each test works in one go on the engine's thread on a loaded
     /// game, on a board cleared of firewalls and tail, and puts the game back as it was.
     /// </summary>
     [Collection("Game")]
@@ -76,6 +76,34 @@ namespace Octopede.Tests
             });
 
             Assert.Equal((x, y), cell);
+        }
+
+        [Fact]
+        public void Replicator_HuntsTheHeadWhileNoFoodIsFree_ThenTakesFoodThatSpawns()
+        {
+            (bool, bool) hunted = OnBoard(20, 15, () =>
+            {
+                List<E_Pickup> foods = new List<E_Pickup>(E_Pickup.Foods);
+                try
+                {
+                    E_Pickup.Foods.Clear();
+                    E_Replicator replicator = Activated(new E_Replicator(10, 5));
+                    replicator.Update(GameFixture.Time); // its first search
+                    bool noFood = replicator.Food == null;
+                    E_Pickup food = Activated(new E_Pickup(10, 25, true));
+                    replicator.Update(GameFixture.Time);
+                    bool tookFood = replicator.Food == food;
+                    replicator.DoDamage(1);
+                    return (noFood, tookFood);
+                }
+                finally
+                {
+                    E_Pickup.Foods.Clear();
+                    E_Pickup.Foods.AddRange(foods);
+                }
+            });
+
+            Assert.Equal((true, true), hunted);
         }
 
         /// <summary>Steps an enemy through its 25 inactive steps.</summary>

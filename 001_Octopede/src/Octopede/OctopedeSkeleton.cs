@@ -311,7 +311,7 @@ namespace Octopede
 
             for (int i = 0; i < hsSorted.Count; i++)
             {
-                string[] split = hsSorted[i].Name.Split(new char[1] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] split = hsSorted[i].Name.Split(new char[1] { ' ' }, 2);
                 string name2 = split[1];
 
                 OctoStat replace = new OctoStat("score_" + i, (i + 1) + ". " + name2, "High Scores", OctoStat.OctoStatType.HighScore);

@@ -307,6 +307,13 @@ namespace Octopede
         {
             if (!b_SteppedSinceFired) return; //Stops double spending issues
 
+            // Make sure traps aren't being fired twice in a row.
+            if(ability == AbilityType.Trap)
+            {
+                if(OctopedeGame.Instance.IsTrap(Pawn.XCoord, Pawn.YCoord))
+                    return;
+            }
+
             bool success = false;
             //Spend ammo if present
             if (AbilityAmmo[ability] > 0)
@@ -335,13 +342,6 @@ namespace Octopede
                     AbilityAmmo[ability]--;
                     Sound.PlaySound("ability_spenttail");
                 }
-            }
-
-            // Make sure traps aren't being fired twice in a row.
-            if(ability == AbilityType.Trap)
-            {
-                if(OctopedeGame.Instance.IsTrap(Pawn.XCoord, Pawn.YCoord))
-                    success = false;
             }
 
             if (success)

@@ -45,7 +45,7 @@ namespace Octopede
 
         public override void Spawn()
         {
-            if (i_NumActive > i_MaxActive) return;
+            if (i_NumActive >= i_MaxActive) return;
 
             int x, y;
             if (OctopedeGame.Instance.GetSafeSpawnCoordinates(out x, out y))

@@ -151,6 +151,7 @@ namespace Octopede
 			Active = false;
 			b_Eaten = true;
 			Pawn.Rotation = 0;
+			Foods.Remove(this);
 			if (Chaser != null)
 				if (Chaser.Food == this)
 					Chaser.Food = null;

@@ -51,8 +51,7 @@ namespace Octopede
 			if (Active)
 			{
 				// Drop off the old food, grab a new target
-				if ((Food == null || Food.Remove || b_NewTarget) &&
-					!b_GoingForPlayer)
+				if (Food == null || Food.Remove || b_NewTarget)
 					FindNewTarget();
 
 				// Pick target coords
@@ -116,6 +115,7 @@ namespace Octopede
 		private void FindNewTarget()
 		{
 			b_NewTarget = false;
+			b_GoingForPlayer = false;
 
 			// Drop the food
 			if (Food != null)
@@ -195,7 +195,7 @@ namespace Octopede
 		#region Spawn
 		public override void Spawn()
 		{
-			if (i_NumActive > i_MaxActive)
+			if (i_NumActive >= i_MaxActive)
 				return;
 			int x;
 			int y;

@@ -53,6 +53,7 @@ namespace Octopede
             }
 
             ej_Instance = this;
+            SpawnedAndActive = true;
         }
 
         protected override void Step(GameTime gameTime)
@@ -159,6 +160,7 @@ namespace Octopede
             if (E_Firewall.Obstructed(x, y + 1, false)) return false;
             if (E_Firewall.Obstructed(x - 1, y + 1, false)) return false;
             if (E_Firewall.Obstructed(x - 1, y, false)) return false;
+            if (E_Firewall.Obstructed(x, y, false)) return false;
             return true;
         }
 

@@ -1024,7 +1024,7 @@ namespace Octopede
 
         private void GetPlayerName_XboxCallBack(IAsyncResult result)
         {
-            s_LastUsedName = Guide.EndShowKeyboardInput(result);
+            s_LastUsedName = Guide.EndShowKeyboardInput(result) ?? s_LastUsedName;
             if (s_LastUsedName.Length > 0)
             {
                 b_GotName = true;
