@@ -22,6 +22,7 @@ namespace Octopede.Tests
         [InlineData(13, 8, 5)]
         [InlineData(-3, 8, 5)]
         [InlineData(4, 8, 4)]
+        [InlineData(16, 8, 0)]
         public void Wrap_BringsAValueIntoTheRange_KeepingItsPlaceInTheCycle(int value, int range, int wrapped)
         {
             Assert.Equal(wrapped, Helper.Wrap(value, range));

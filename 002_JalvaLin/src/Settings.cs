@@ -202,7 +202,7 @@ namespace JalvaLin
 
             // Load the settings
             s_Settings = Loader.LoadSettings();
-            if ((s_Settings.ResToLoadHeight != s_Settings.ScreenHeight) && (s_Settings.ResToLoadWidth != s_Settings.ScreenWidth)
+            if (((s_Settings.ResToLoadHeight != s_Settings.ScreenHeight) || (s_Settings.ResToLoadWidth != s_Settings.ScreenWidth))
                 && (s_Settings.ResToLoadWidth != 0) && (s_Settings.ResToLoadHeight != 0))
             {
                 s_Settings.ScreenHeight = s_Settings.ResToLoadHeight;

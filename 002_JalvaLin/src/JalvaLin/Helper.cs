@@ -63,7 +63,7 @@ namespace JalvaLin
 
         public static int Wrap(int x, int y)
         {
-            while (x > y)
+            while (x >= y)
             {
                 x -= y;
             }
@@ -117,7 +117,7 @@ namespace JalvaLin
             {
                 // Declares and sets a float to calculate the lenght of a certain word
                 // in conjunction with the SpriteFont which was passed to this method.
-                float wordLength = spriteFont.MeasureString(words[i]).X;
+                float wordLength = spriteFont.MeasureString(words[i] + " ").X;
 
                 // Adds the wordLength to the currentLineWidth
                 currentLineWidth += wordLength;
@@ -125,7 +125,7 @@ namespace JalvaLin
                 // The following if-instruction checks if the
                 // currentLineWidth exceeds the width of the rectangle, in case it does,
                 // currentString is added to returnList and its string is resetted.
-                if (currentLineWidth > length)
+                if (currentLineWidth > length && currentString.Length > 0)
                 {
                     currentLineWidth = wordLength;
                     returnList.Add(currentString);

@@ -221,7 +221,7 @@ namespace JalvaLin
 					return Input.KeyTapped(Microsoft.Xna.Framework.Input.Keys.Escape);
 			}
 			else
-				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.B, (PlayerIndex)Input.PrimaryPlayer);
+				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.B, Input.PrimaryPlayer);
 		}
 
 		public static bool Controls_MenuOn()
@@ -234,7 +234,7 @@ namespace JalvaLin
 					return Input.KeyTapped(Microsoft.Xna.Framework.Input.Keys.Enter);
 			}
 			else
-				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.A, (PlayerIndex)Input.PrimaryPlayer);
+				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.A, Input.PrimaryPlayer);
 		}
 
 		public static bool Controls_MenuDown()
@@ -247,7 +247,7 @@ namespace JalvaLin
 					return Input.KeyTapped(Microsoft.Xna.Framework.Input.Keys.Down);
 			}
 			else
-				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.DPadDown, (PlayerIndex)Input.PrimaryPlayer) || Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.LeftThumbstickDown, (PlayerIndex)Input.PrimaryPlayer);
+				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.DPadDown, Input.PrimaryPlayer) || Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.LeftThumbstickDown, Input.PrimaryPlayer);
 		}
 
 		public static bool Controls_MenuUp()
@@ -260,7 +260,7 @@ namespace JalvaLin
 					return Input.KeyTapped(Microsoft.Xna.Framework.Input.Keys.Up);
 			}
 			else
-				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.DPadUp, (PlayerIndex)Input.PrimaryPlayer) || Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.LeftThumbstickUp, (PlayerIndex)Input.PrimaryPlayer);
+				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.DPadUp, Input.PrimaryPlayer) || Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.LeftThumbstickUp, Input.PrimaryPlayer);
 		}
 
 		public static bool Controls_MenuLeft()
@@ -273,7 +273,7 @@ namespace JalvaLin
 					return Input.KeyTapped(Microsoft.Xna.Framework.Input.Keys.Left);
 			}
 			else
-				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.DPadLeft, (PlayerIndex)Input.PrimaryPlayer) || Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.LeftThumbstickLeft, (PlayerIndex)Input.PrimaryPlayer);
+				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.DPadLeft, Input.PrimaryPlayer) || Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.LeftThumbstickLeft, Input.PrimaryPlayer);
 		}
 
 		public static bool Controls_MenuRight()
@@ -286,7 +286,7 @@ namespace JalvaLin
 					return Input.KeyTapped(Microsoft.Xna.Framework.Input.Keys.Right);
 			}
 			else
-				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.DPadRight, (PlayerIndex)Input.PrimaryPlayer) || Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.LeftThumbstickRight, (PlayerIndex)Input.PrimaryPlayer);
+				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.DPadRight, Input.PrimaryPlayer) || Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.LeftThumbstickRight, Input.PrimaryPlayer);
 		}
 
 		public static bool Controls_Pause()
@@ -294,7 +294,7 @@ namespace JalvaLin
 			if (PrimaryPlayer == PlayerType.Keyboard)
 				return Input.KeyTapped(Microsoft.Xna.Framework.Input.Keys.Escape);
 			else
-				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.Start, (PlayerIndex)Input.PrimaryPlayer);
+				return Input.ButtonTappedResponsive(Microsoft.Xna.Framework.Input.Buttons.Start, Input.PrimaryPlayer);
 		}
 
 		public static Direction Controls_Movement(Direction direction)

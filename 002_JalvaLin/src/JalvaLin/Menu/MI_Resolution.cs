@@ -19,7 +19,7 @@ namespace JalvaLin.Menu
             int selectedResolution = 0;
             for (int x = 0; x < array.Length; x++)
             {
-                if ((array[x].X == Settings.ScreenWidth) && (array[x].Y == Settings.ScreenHeight))
+                if ((array[x].X == Settings.ResToLoadWidth) && (array[x].Y == Settings.ResToLoadHeight))
                 {
                     selectedResolution = x;
                     break;

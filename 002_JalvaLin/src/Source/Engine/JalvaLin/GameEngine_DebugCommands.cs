@@ -42,9 +42,9 @@ namespace JalvaLin.DebugCommands
 
                 if (rgb.Length == 3)
                 {
-                    byte r; byte.TryParse(rgb[0], out r);
-                    byte g; byte.TryParse(rgb[1], out g);
-                    byte b; byte.TryParse(rgb[2], out b);
+                    byte r = byte.Parse(rgb[0]);
+                    byte g = byte.Parse(rgb[1]);
+                    byte b = byte.Parse(rgb[2]);
 
                     Graphics.ClearColour = new Microsoft.Xna.Framework.Color(r, g, b);
 
