@@ -8,8 +8,9 @@ namespace Octopede.Tests
 {
     /// <summary>
     /// Enemy path finding (Enemy.SetDirectionFromCoordinates, the firewall check in Enemy.Step) and E_Firewall.Obstructed,
-    /// through the stalker, which hunts the player's head, and the replicator's choice of food or head. Each test works in one go on the engine's thread on a loaded
-    /// game, on a board cleared of firewalls and tail, and puts the game back as it was.
+    /// through the stalker, which hunts the player's head, and the replicator's choice of food or head. Each test works in
+    /// one go on the engine's thread on a loaded game, on a board cleared of firewalls and tail, and puts the game back as
+    /// it was.
     /// </summary>
     [Collection("Game")]
     public class RuleEnemyTests
