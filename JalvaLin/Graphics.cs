@@ -352,12 +352,12 @@ namespace JalvaLin
             DrawEmbossString(font, text, position, colourA, colourB, thickness, depth, false);
         }
 
-        public static void DrawEmbossString(SpriteFont font, string text, Vector2 position, Color colourA, Color colourB, float thickness, float depth, bool centrered)
+        public static void DrawEmbossString(SpriteFont font, string text, Vector2 position, Color colourA, Color colourB, float thickness, float depth, bool centred)
         {
             Vector2 offset = v2_TextOffset;
             offset *= thickness;
 
-            if (centrered) {
+            if (centred) {
                 position -= (font.MeasureString(text) / 2);
             }
 

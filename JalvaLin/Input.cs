@@ -23,8 +23,8 @@ namespace JalvaLin
 
 		public static KeyboardState Keyboard { get { return Input.ks_Current; } }
 
-		private static Input.PlayerType pt;
-		public static Input.PlayerType PrimaryPlayer { get { return pt; } private set { pt = value; } }
+		private static Input.PlayerType pt_PrimaryPlayer;
+		public static Input.PlayerType PrimaryPlayer { get { return pt_PrimaryPlayer; } private set { pt_PrimaryPlayer = value; } }
 
 		private static Keys[] AllowedTextInputKeys =
 		{

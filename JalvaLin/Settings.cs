@@ -216,17 +216,17 @@ namespace JalvaLin
 
         private static void CheckResolutions()
         {
-            bool b = false;
-            Vector2[] array = Engine.GameSkeleton.SupportedResolutions;
-            for (int x = 0; x < array.Length; x++)
+            bool supported = false;
+            Vector2[] resolutions = Engine.GameSkeleton.SupportedResolutions;
+            for (int x = 0; x < resolutions.Length; x++)
             {
-                if ((array[x].X == ScreenWidth) && (array[x].Y == ScreenHeight))
+                if ((resolutions[x].X == ScreenWidth) && (resolutions[x].Y == ScreenHeight))
                 {
-                    b = true;
+                    supported = true;
                     break;
                 }
             }
-            if ((!b) || (LockResolution))
+            if ((!supported) || (LockResolution))
             {
                 Debug.WriteConsoleMessage("Resolution " + ScreenWidth + "x" + ScreenHeight + " is not supported by " + Engine.GameSkeleton.Name + ", using 1280x720", Debug.ConsoleMessageType.Warning);
                 ScreenWidth = 1280;

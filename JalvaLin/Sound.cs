@@ -88,11 +88,11 @@ namespace JalvaLin
 
             if (c_Music == null || !c_Music.IsPlaying)
             {
-                bool fail = false;
+                bool play = false;
 
                 if (Engine.State == Engine.GameState.Menu || Engine.State == Engine.GameState.Splash || (GameBase.Instance != null && GameBase.Instance.GameEnded))
                 {
-                    fail = true;
+                    play = true;
                     if (!b_PlayedMenuIntro)
                     {
                         c_Music = sb_Music.GetCue("menuintro");
@@ -107,7 +107,7 @@ namespace JalvaLin
                 {
                     b_PlayedMenuIntro = false; 
 
-                    fail = true;
+                    play = true;
                     if (LastPlayedPart == Sound.SongSection.None)
                     {
                         c_Music = sb_Music.GetCue("game_intro");
@@ -143,7 +143,7 @@ namespace JalvaLin
                         Sound.LastPlayedPart = SongSection.Main;
                     }
                 }
-                if (fail) c_Music.Play();
+                if (play) c_Music.Play();
             }
         }
 

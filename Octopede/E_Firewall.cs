@@ -150,21 +150,21 @@ namespace Octopede
 
         private bool CheckPosition(int x, int y)
         {
-            int right = this.i_BoardHeight / 2;
-            int bottom = this.i_BoardWidth / 2;
+            int centreY = this.i_BoardHeight / 2;
+            int centreX = this.i_BoardWidth / 2;
 
             // test for two quads
             if (this.b_UseTwoQuads)
             {
                 if (this.b_QuadToUse)
                 {
-                    if (x < bottom && y < right) return false;
-                    if (x > bottom && y > right) return false;
+                    if (x < centreX && y < centreY) return false;
+                    if (x > centreX && y > centreY) return false;
                 }
                 else
                 {
-                    if (x < bottom && y > right) return false;
-                    if (x > bottom && y < right) return false;
+                    if (x < centreX && y > centreY) return false;
+                    if (x > centreX && y < centreY) return false;
                 }
             }
 

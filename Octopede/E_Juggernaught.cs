@@ -37,15 +37,15 @@ namespace Octopede
             HeadCollisionDamage = true;
             s_Name = "juggernaught";
 
-            int i_X = OctopedeGame.Instance.Board.Width;
-            int i_Y = OctopedeGame.Instance.Board.Height;
+            int i_Width = OctopedeGame.Instance.Board.Width;
+            int i_Height = OctopedeGame.Instance.Board.Height;
 
             ejp_Parts = new E_JugPart[5];
-            ejp_Parts[0] = new E_JugPart(i_X / 2, 0, "enemy_cir");
-            ejp_Parts[1] = new E_JugPart(i_X - 1, i_Y / 2, "enemy_squ");
-            ejp_Parts[2] = new E_JugPart(0, i_Y / 2, "enemy_squ");
-            ejp_Parts[3] = new E_JugPart(i_X - 1, i_Y - 1, "enemy_tri");
-            ejp_Parts[4] = new E_JugPart(0, i_Y - 1, "enemy_tri");
+            ejp_Parts[0] = new E_JugPart(i_Width / 2, 0, "enemy_cir");
+            ejp_Parts[1] = new E_JugPart(i_Width - 1, i_Height / 2, "enemy_squ");
+            ejp_Parts[2] = new E_JugPart(0, i_Height / 2, "enemy_squ");
+            ejp_Parts[3] = new E_JugPart(i_Width - 1, i_Height - 1, "enemy_tri");
+            ejp_Parts[4] = new E_JugPart(0, i_Height - 1, "enemy_tri");
 
             for (int i = 0; i < ejp_Parts.Length; i++)
             {

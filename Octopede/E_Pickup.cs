@@ -118,12 +118,12 @@ namespace Octopede
 				if (Pawn.Scale > 1.0f && !Remove)
 				{
 					Remove = true;
-					Color renk = Color.LightGreen;
+					Color colour = Color.LightGreen;
 					if (Type == PickupType.Shredder || Type == PickupType.Missile || Type == PickupType.Nuke)
-						renk = Color.Cyan;
+						colour = Color.Cyan;
 					else if (Type == PickupType.Gun || Type == PickupType.Quickstep || Type == PickupType.Trap)
-						renk = Color.Yellow;
-					OctopedeGame.Instance.CreateBitSpray(Pawn.XCoord, Pawn.YCoord, renk, null);
+						colour = Color.Yellow;
+					OctopedeGame.Instance.CreateBitSpray(Pawn.XCoord, Pawn.YCoord, colour, null);
 				}
 			}
 			else

@@ -13,7 +13,7 @@ namespace Octopede
     public class MI_ORestartGame : MenuItem
     {
         private string[] s_Text;
-        protected Vector2 v2_TextPostion = new Vector2(440, 175);
+        protected Vector2 v2_TextPosition = new Vector2(440, 175);
 
         public MI_ORestartGame(MenuPage owner, Vector2 position, string[] text)
             : base(owner, position)
@@ -33,7 +33,7 @@ namespace Octopede
         {
             base.DrawSelected(gameTime);
 
-            Vector2 v2_WaypointPos = v2_TextPostion;
+            Vector2 v2_WaypointPos = v2_TextPosition;
 
             for (int i = 0; i < s_Text.Length; i++)
             {

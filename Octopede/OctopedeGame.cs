@@ -148,16 +148,16 @@ namespace Octopede
             t_Background = Loader.LoadTexture2D("ui/game_grid");
             t_UI = Loader.LoadTexture2D("ui/ui_ammo");
 
-            PresentationParameters d = Graphics.Device.PresentationParameters;
-            SurfaceFormat ft = d.BackBufferFormat;
+            PresentationParameters pp = Graphics.Device.PresentationParameters;
+            SurfaceFormat format = pp.BackBufferFormat;
             rt_Scene = new RenderTarget2D(
                     Graphics.Device,
                     1024,
                     768,
                     false,
-                    ft,
-                    d.DepthStencilFormat,
-                    d.MultiSampleCount,
+                    format,
+                    pp.DepthStencilFormat,
+                    pp.MultiSampleCount,
                     RenderTargetUsage.DiscardContents);
 
             BitSpray.Load();

@@ -213,8 +213,8 @@ namespace Octopede
             for(int i=0; i<Tail.Count; i++)
             {
                 Graphics.DrawSprite(t_Blob, Tail[i].Position, Color.White, OctopedeGame.Instance.Board.CellSizeHalf, 1, 0, 0.2f);
-                Texture2D text = t_BodyA;
-                if (i < CacheLength) text = t_BodyB;
+                Texture2D body = t_BodyA;
+                if (i < CacheLength) body = t_BodyB;
                 
                 int indX;
                 int indY;
@@ -239,7 +239,7 @@ namespace Octopede
                     Direction dirB = OctopedeGame.Instance.Board.DirectionBetweenCoords(Tail[i].XCoord, Tail[i].YCoord, Tail[i + 1].XCoord, Tail[i + 1].YCoord);
                     if (dirB != Direction.Null)
                     {
-                        Graphics.DrawSprite(text, Tail[i].Position, Color.White, OctopedeGame.Instance.Board.CellSizeHalf, 1, OctopedeGame.Instance.Board.DirectionRadians[(int)dirB], 0.22f);
+                        Graphics.DrawSprite(body, Tail[i].Position, Color.White, OctopedeGame.Instance.Board.CellSizeHalf, 1, OctopedeGame.Instance.Board.DirectionRadians[(int)dirB], 0.22f);
                     }
                 }
 

@@ -15,11 +15,11 @@ namespace JalvaLin.Menu
             base.Execute(gameTime);
             Sound.PlaySound("selection_on", null, false);
 
-            Vector2[] array = Engine.GameSkeleton.SupportedResolutions;
+            Vector2[] resolutions = Engine.GameSkeleton.SupportedResolutions;
             int selectedResolution = 0;
-            for (int x = 0; x < array.Length; x++)
+            for (int x = 0; x < resolutions.Length; x++)
             {
-                if ((array[x].X == Settings.ResToLoadWidth) && (array[x].Y == Settings.ResToLoadHeight))
+                if ((resolutions[x].X == Settings.ResToLoadWidth) && (resolutions[x].Y == Settings.ResToLoadHeight))
                 {
                     selectedResolution = x;
                     break;
@@ -28,11 +28,11 @@ namespace JalvaLin.Menu
 
             selectedResolution++;
 
-            if (selectedResolution == array.Length)
+            if (selectedResolution == resolutions.Length)
                 selectedResolution = 0;
 
-            Settings.ResToLoadWidth = (int)array[selectedResolution].X;
-            Settings.ResToLoadHeight = (int)array[selectedResolution].Y;
+            Settings.ResToLoadWidth = (int)resolutions[selectedResolution].X;
+            Settings.ResToLoadHeight = (int)resolutions[selectedResolution].Y;
             Text = "Res: " + Settings.ResToLoadWidth + "x" + Settings.ResToLoadHeight + "(Restart)";
         }
     }
