@@ -72,8 +72,8 @@ namespace JalvaLin
         /// </summary>
         public void ClampCoords(ref int x, ref int y)
         {
-            x = (int)MathHelper.Clamp(x, 0, Width - 1);
-            y = (int)MathHelper.Clamp(y, 0, Height - 1);
+            x = MathHelper.Clamp(x, 0, Width - 1);
+            y = MathHelper.Clamp(y, 0, Height - 1);
         }
 
         /// <summary>

@@ -227,7 +227,6 @@ namespace JalvaLin
             parameters["BaseSaturation"].SetValue(BloomProfile.BaseSaturation);
 
             parameters["BaseTexture"].SetValue(rt_Scene);
-            Viewport viewport = Device.Viewport;
 
             DrawTextureToFullscreen(rt_Bloom1, Settings.ScreenWidth, Settings.ScreenHeight, fx_BloomCombine);
         }

@@ -105,7 +105,7 @@ namespace JalvaLin
                 settingsFileStream.Close();
                 container.Dispose();
             }
-            catch (Exception s)
+            catch (Exception)
             {
                 if (settingsFileStream != null) 
                     settingsFileStream.Close();
@@ -139,7 +139,7 @@ namespace JalvaLin
                 settingsFileStream.Close();
                 container.Dispose();
             }
-            catch (Exception s)
+            catch (Exception)
             {
                 if (container != null)
                     container.Dispose();
@@ -175,7 +175,7 @@ namespace JalvaLin
                 settingsFileStream.Close();
                 container.Dispose();
             }
-            catch (Exception s)
+            catch (Exception)
             {
                 if (container != null)
                     container.Dispose();
@@ -210,7 +210,7 @@ namespace JalvaLin
                 container.Dispose();
                 return o;
             }
-            catch (Exception s)
+            catch (Exception)
             {
                 if (settingsFileStream != null)
                     settingsFileStream.Close();

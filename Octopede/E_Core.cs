@@ -414,8 +414,7 @@ namespace Octopede
         {
             if (ec_Owner.Fire && b_IsMissile == ec_Owner.FireCorners)
             {
-                ProjectileType type = ProjectileType.Penetration;
-                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction, type);
+                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction, ProjectileType.Penetration);
             }
         }
 

@@ -420,8 +420,7 @@ namespace Octopede
         }
         private void UpdateTime(GameTime gameTime)
         {
-            float f_GameUpSpeed = (float)gameTime.ElapsedGameTime.Milliseconds;
-            OctoObject.TimeSinceStep += f_GameUpSpeed;
+            OctoObject.TimeSinceStep += gameTime.ElapsedGameTime.Milliseconds;
         }
 
         private void UpdateScore()
@@ -598,7 +597,7 @@ namespace Octopede
 
         private void UpdateGameOver(GameTime gameTime)
         {
-            ((State)mp_GameOver).Update(gameTime);
+            mp_GameOver.Update(gameTime);
         }
 
         public override void PrepareForPreBloom()
@@ -664,7 +663,7 @@ namespace Octopede
 
         private void DrawGameOver(GameTime gameTime)
         {
-            ((State)mp_GameOver).DrawBloom(gameTime);
+            mp_GameOver.DrawBloom(gameTime);
         }
 
         private void DrawTutorial(GameTime gameTime)

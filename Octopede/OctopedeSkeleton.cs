@@ -312,9 +312,8 @@ namespace Octopede
             for (int i = 0; i < hsSorted.Count; i++)
             {
                 string[] split = hsSorted[i].Name.Split(new char[1] { ' ' }, 2);
-                string name2 = split[1];
 
-                OctoStat replace = new OctoStat("score_" + i, (i + 1) + ". " + name2, "High Scores", OctoStat.OctoStatType.HighScore);
+                OctoStat replace = new OctoStat("score_" + i, (i + 1) + ". " + split[1], "High Scores", OctoStat.OctoStatType.HighScore);
                 replace.Value = hsSorted[i].Value;
                 Stats.Insert(i, replace);
             }

@@ -25,7 +25,7 @@ namespace Octopede
 
             if (Type == ProjectileType.Shredder)
             {
-                Pawn.Rotation += (float)gameTime.ElapsedGameTime.Milliseconds * 0.1f;
+                Pawn.Rotation += gameTime.ElapsedGameTime.Milliseconds * 0.1f;
             }
         }
 

@@ -50,7 +50,7 @@ namespace JalvaLin.Menu
                 Sound.PlaySound("selection_up");
             }
 
-            this.i_Selection = (int)MathHelper.Clamp(this.i_Selection, this.i_MinPage, this.i_MaxPage);
+            this.i_Selection = MathHelper.Clamp(this.i_Selection, this.i_MinPage, this.i_MaxPage);
         }
 
         public override void DrawSelected(GameTime gameTime)

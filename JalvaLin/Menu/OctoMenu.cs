@@ -42,7 +42,7 @@ namespace JalvaLin.Menu
                 Sound.PlaySound("selection_down");
             }
 
-            i_Selection = (int)MathHelper.Clamp((float)i_Selection, 0, (i_NumPages - 1));
+            i_Selection = MathHelper.Clamp(i_Selection, 0, i_NumPages - 1);
         }
 
         public override void DrawSelected(GameTime gameTime)

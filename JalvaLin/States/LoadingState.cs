@@ -13,8 +13,8 @@ namespace JalvaLin.States
         public LoadingState()
         {
             t_Logo = Loader.LoadTexture2D("ui//ui_splash");
-            v2_LogoCentre = new Vector2((float)(t_Logo.Width / 2), (float)(t_Logo.Height / 2));
-            v2_LogoPosition = new Vector2((float)(Settings.ScreenWidth / 2), (float)(Settings.ScreenHeight / 2));
+            v2_LogoCentre = new Vector2(t_Logo.Width / 2, t_Logo.Height / 2);
+            v2_LogoPosition = new Vector2(Settings.ScreenWidth / 2, Settings.ScreenHeight / 2);
         }
 
         public override void PrepareForPreBloom()

@@ -76,10 +76,8 @@ namespace Octopede.Menu
 
             List<string> categories = new List<string>();
 
-            foreach (OctoStat stat in stats)
+            foreach (OctoStat st in stats)
             {
-                OctoStat st = stat;
-
                 bool add = true;
 
                 foreach (string cat in categories)
@@ -100,10 +98,8 @@ namespace Octopede.Menu
                 List<string> thisval = new List<string>();
                 List<string> bestval = new List<string>();
 
-                foreach (OctoStat stat in stats)
+                foreach (OctoStat st in stats)
                 {
-                    OctoStat st = stat;
-
                     if (st.Category == cat)
                     {
                         names.Add(st.Name);

@@ -37,9 +37,8 @@ namespace Octopede.Menu
 
 			List<OctoStat> stats = OctopedeSkeleton.Stats;
 			List<string> headers = new List<string>();
-			foreach (OctoStat sTemp in stats)
+			foreach (OctoStat s in stats)
 			{
-				OctoStat s = sTemp;
 				bool bNewHeader = true;
 				foreach (string sName in headers)
 				{
@@ -58,9 +57,8 @@ namespace Octopede.Menu
 				List<string> names = new List<string>();
 				List<string> values = new List<string>();
 
-				foreach (OctoStat sTemp in stats)
+				foreach (OctoStat s in stats)
 				{
-					OctoStat s = sTemp;
 					if (s.Category == sHeader)
 					{
 						names.Add(s.Name);
