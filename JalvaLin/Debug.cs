@@ -554,8 +554,7 @@ namespace JalvaLin
             Error,
             Success,
             SuccessfulCommand,
-            FailedCommand,
-            Good = Success
+            FailedCommand
         }
         #endregion
 

@@ -500,9 +500,7 @@ namespace JalvaLin
 			Pad3,
 			Pad4,
 			Keyboard,
-			Unset,
-			PC = Keyboard,
-			KeyboardMouse = Keyboard
+			Unset
 		}
 	}
 }

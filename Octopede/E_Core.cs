@@ -91,18 +91,18 @@ namespace Octopede
             v2_WallCenter = new Vector2(t_Walls[0].Width / 2, t_Walls[0].Height / 2);
 
             ect_Turrets = new E_CoreTurret[8];
-            ect_Turrets[0] = new E_CoreTurret(this.Pawn.XCoord, this.Pawn.YCoord - 2, Direction.north, false, this);
+            ect_Turrets[0] = new E_CoreTurret(this.Pawn.XCoord, this.Pawn.YCoord - 2, Direction.Top, false, this);
             ect_Turrets[1]
-                = new E_CoreTurret(this.Pawn.XCoord + 2, this.Pawn.YCoord - 2, Direction.northeast, true, this);
-            ect_Turrets[2] = new E_CoreTurret(this.Pawn.XCoord + 2, this.Pawn.YCoord, Direction.east, false, this);
+                = new E_CoreTurret(this.Pawn.XCoord + 2, this.Pawn.YCoord - 2, Direction.TopRight, true, this);
+            ect_Turrets[2] = new E_CoreTurret(this.Pawn.XCoord + 2, this.Pawn.YCoord, Direction.Right, false, this);
             ect_Turrets[3]
-                = new E_CoreTurret(this.Pawn.XCoord + 2, this.Pawn.YCoord + 2, Direction.southeast, true, this);
-            ect_Turrets[4] = new E_CoreTurret(this.Pawn.XCoord, this.Pawn.YCoord + 2, Direction.south, false, this);
+                = new E_CoreTurret(this.Pawn.XCoord + 2, this.Pawn.YCoord + 2, Direction.BottomRight, true, this);
+            ect_Turrets[4] = new E_CoreTurret(this.Pawn.XCoord, this.Pawn.YCoord + 2, Direction.Bottom, false, this);
             ect_Turrets[5]
-                = new E_CoreTurret(this.Pawn.XCoord - 2, this.Pawn.YCoord + 2, Direction.southwest, true, this);
-            ect_Turrets[6] = new E_CoreTurret(this.Pawn.XCoord - 2, this.Pawn.YCoord, Direction.west, false, this);
+                = new E_CoreTurret(this.Pawn.XCoord - 2, this.Pawn.YCoord + 2, Direction.BottomLeft, true, this);
+            ect_Turrets[6] = new E_CoreTurret(this.Pawn.XCoord - 2, this.Pawn.YCoord, Direction.Left, false, this);
             ect_Turrets[7]
-                = new E_CoreTurret(this.Pawn.XCoord - 2, this.Pawn.YCoord - 2, Direction.northwest, true, this);
+                = new E_CoreTurret(this.Pawn.XCoord - 2, this.Pawn.YCoord - 2, Direction.TopLeft, true, this);
 
             f_ChainScales = new float[8];
             for (int i = 0; i < 8; i++)
@@ -397,7 +397,7 @@ namespace Octopede
             Active = true;
             i_StepsUntilActive = 0;
             Direction = dir;
-            if (Direction != Direction.none)
+            if (Direction != Direction.None)
                 Pawn.Rotation = OctopedeGame.Instance.Board.DirectionRadians[(int)dir];
 
             if (missile)

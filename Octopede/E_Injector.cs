@@ -21,7 +21,7 @@ namespace Octopede
             this.HeadCollisionDamage = true;
             this.s_Name = "injector";
             this.b_Left = Helper.GetRandomInt(0, 2) == 0;
-            this.FireDirection = Direction.South;
+            this.FireDirection = Direction.Bottom;
             this.Pawn.Rotation = OctopedeGame.Instance.Board.DirectionRadians[(int) this.FireDirection];
         }
 
@@ -36,12 +36,12 @@ namespace Octopede
                     if (b_Left)
                     {
                         this.FireDirection--;
-                        if (this.FireDirection < Direction.North) this.FireDirection = Direction.NorthWest;
+                        if (this.FireDirection < Direction.Top) this.FireDirection = Direction.TopLeft;
                     }
                     else
                     {
                         this.FireDirection++;
-                        if (this.FireDirection > Direction.NorthWest) this.FireDirection = Direction.North;
+                        if (this.FireDirection > Direction.TopLeft) this.FireDirection = Direction.Top;
                     }
 
                     OctopedeGame.Instance.CreateProjectile(this.Pawn.XCoord, this.Pawn.YCoord, this.FireDirection, ProjectileType.Bullet, false);

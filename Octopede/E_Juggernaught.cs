@@ -21,7 +21,7 @@ namespace Octopede
         private int i_YMin { get { return Pawn.YCoord - 1; } }
         private int i_YMax { get { return Pawn.YCoord + 1; } }
 
-        private Direction Facing = Direction.north;
+        private Direction Facing = Direction.Top;
 
         private bool b_Assembled = false;
 
@@ -92,7 +92,7 @@ namespace Octopede
                     RightGunPosition(out x, out y);
                     OctopedeGame.Instance.CreateProjectile(x, y, Facing, ProjectileType.Penetration);
 
-                    Direction = Direction.none;
+                    Direction = Direction.None;
                 }
                 else
                 {
@@ -106,15 +106,15 @@ namespace Octopede
                         y += Pawn.YCoord;
                         if (!CheckAllPositions(x, y))
                         {
-                            if (Facing == Direction.north) Facing = Direction.west;
-                            else if (Facing == Direction.west) Facing = Direction.south;
-                            else if (Facing == Direction.south) Facing = Direction.east;
-                            else Facing = Direction.north;
+                            if (Facing == Direction.Top) Facing = Direction.Left;
+                            else if (Facing == Direction.Left) Facing = Direction.Bottom;
+                            else if (Facing == Direction.Bottom) Facing = Direction.Right;
+                            else Facing = Direction.Top;
                             Pawn.Rotation = OctopedeGame.Instance.Board.DirectionRadians[(int)Facing];
                         }
                     }
                 }
-                if (!b_EveryOther) Direction = Direction.none;
+                if (!b_EveryOther) Direction = Direction.None;
                 b_EveryOther = !b_EveryOther;
             }
 
@@ -134,16 +134,16 @@ namespace Octopede
             int y = OctopedeGame.Instance.Player.Pawn.YCoord;
             switch (Facing)
             {
-                case Direction.north:
+                case Direction.Top:
                     if (y < Pawn.YCoord && x >= i_XMin && x <= i_XMax) return true;
                     break;
-                case Direction.south:
+                case Direction.Bottom:
                     if (y > Pawn.YCoord && x >= i_XMin && x <= i_XMax) return true;
                     break;
-                case Direction.west:
+                case Direction.Left:
                     if (x < Pawn.XCoord && y >= i_YMin && y <= i_YMax) return true;
                     break;
-                case Direction.east:
+                case Direction.Right:
                     if (x > Pawn.XCoord && y >= i_YMin && y <= i_YMax) return true;
                     break;
             }
@@ -171,16 +171,16 @@ namespace Octopede
 
             switch (Facing)
             {
-                case Direction.north:
+                case Direction.Top:
                     y -= 1;
                     break;
-                case Direction.west:
+                case Direction.Left:
                     x -= 1;
                     break;
-                case Direction.south:
+                case Direction.Bottom:
                     y += 1;
                     break;
-                case Direction.east:
+                case Direction.Right:
                     x += 1;
                     break;
             }
@@ -193,19 +193,19 @@ namespace Octopede
 
             switch (Facing)
             {
-                case Direction.north:
+                case Direction.Top:
                     y -= 1;
                     x -= 1;
                     break;
-                case Direction.west:
+                case Direction.Left:
                     x -= 1;
                     y += 1;
                     break;
-                case Direction.south:
+                case Direction.Bottom:
                     y += 1;
                     x -= 1;
                     break;
-                case Direction.east:
+                case Direction.Right:
                     x += 1;
                     y -= 1;
                     break;
@@ -219,19 +219,19 @@ namespace Octopede
 
             switch (Facing)
             {
-                case Direction.north:
+                case Direction.Top:
                     y -= 1;
                     x += 1;
                     break;
-                case Direction.west:
+                case Direction.Left:
                     x -= 1;
                     y -= 1;
                     break;
-                case Direction.south:
+                case Direction.Bottom:
                     y += 1;
                     x += 1;
                     break;
-                case Direction.east:
+                case Direction.Right:
                     x += 1;
                     y += 1;
                     break;

@@ -31,7 +31,7 @@ namespace Octopede
                 if (i_StepsOnDamage > 0)
                 {
                     i_StepsOnDamage--;
-                    Direction = Direction.NULL;
+                    Direction = Direction.None;
                 }
                 else if (OctopedeGame.Instance.Player.GetEndOfTail(ref x, ref y, ref p))
                 {
@@ -40,10 +40,10 @@ namespace Octopede
                         SetDirectionFromCoordinates(x - Pawn.XCoord, y - Pawn.YCoord);
                     }
                     else
-                        Direction = Direction.NULL;
+                        Direction = Direction.None;
                 }
                 else
-                    Direction = Direction.NULL;
+                    Direction = Direction.None;
             }
 
             base.Step(gameTime);

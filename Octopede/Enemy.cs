@@ -100,7 +100,7 @@ namespace Octopede
             }
             else
             {
-                if (b_AvoidsFirewalls && Direction != Direction.Null)
+                if (b_AvoidsFirewalls && Direction != Direction.None)
                 {
                     CheckAndModifyDirection();
                 }
@@ -136,13 +136,13 @@ namespace Octopede
             else if (x < 0 && y == 0)
                 Direction = Direction.Left;
             else if (y < 0 && x == 0)
-                Direction = Direction.Up;
+                Direction = Direction.Top;
             else if (y > 0 && x == 0)
-                Direction = Direction.Down;
+                Direction = Direction.Bottom;
             else if (y < 0 && x < 0)
             {
                 if (b_HorizontalLast)
-                    Direction = Direction.Up;
+                    Direction = Direction.Top;
                 else
                     Direction = Direction.Left;
 
@@ -151,7 +151,7 @@ namespace Octopede
             else if (y < 0 && x > 0)
             {
                 if (b_HorizontalLast)
-                    Direction = Direction.Up;
+                    Direction = Direction.Top;
                 else
                     Direction = Direction.Right;
 
@@ -160,7 +160,7 @@ namespace Octopede
             else if (y > 0 && x < 0)
             {
                 if (b_HorizontalLast)
-                    Direction = Direction.Down;
+                    Direction = Direction.Bottom;
                 else
                     Direction = Direction.Left;
 
@@ -169,14 +169,14 @@ namespace Octopede
             else if (y > 0 && x > 0)
             {
                 if (b_HorizontalLast)
-                    Direction = Direction.Down;
+                    Direction = Direction.Bottom;
                 else
                     Direction = Direction.Right;
 
                 b_HorizontalLast = !b_HorizontalLast;
             }
             else
-                Direction = Direction.Null;
+                Direction = Direction.None;
         }
         /// <summary>
         /// Just prevents the script from entering a firewall unless it has to
@@ -191,10 +191,10 @@ namespace Octopede
             {
                 switch (Direction)
                 {
-                    case Direction.Down:
+                    case Direction.Bottom:
                         ModifyDirection(GetDirectionPreference_ForBottom(0), GetDirectionPreference_ForBottom(1));
                         break;
-                    case Direction.Up:
+                    case Direction.Top:
                         ModifyDirection(GetDirectionPreference_ForTop(0), GetDirectionPreference_ForTop(1));
                         break;
                     case Direction.Left:
@@ -218,13 +218,13 @@ namespace Octopede
         }
         protected virtual Direction GetDirectionPreference_ForRight(int choice)
         {
-            if (choice == 0) return Direction.Down;
-            else return Direction.Up;
+            if (choice == 0) return Direction.Bottom;
+            else return Direction.Top;
         }
         protected virtual Direction GetDirectionPreference_ForLeft(int choice)
         {
-            if (choice == 0) return Direction.Up;
-            else return Direction.Down;
+            if (choice == 0) return Direction.Top;
+            else return Direction.Bottom;
         }
         private void ModifyDirection(Direction first, Direction second)
         {

@@ -328,7 +328,7 @@ namespace Octopede
             bool next = false;
             bool prev = false;
 
-            if (Input.PrimaryPlayer == Input.PlayerType.PC)
+            if (Input.PrimaryPlayer == Input.PlayerType.Keyboard)
             {
                 if (!Debug.ConsoleOn)
                 {
@@ -1027,7 +1027,7 @@ namespace Octopede
             if (s_LastUsedName.Length > 0)
             {
                 b_GotName = true;
-                Debug.WriteConsoleMessage("name entered was " + s_LastUsedName, Debug.ConsoleMessageType.Good);
+                Debug.WriteConsoleMessage("name entered was " + s_LastUsedName, Debug.ConsoleMessageType.Success);
             }
         }
 

@@ -130,7 +130,7 @@ namespace Octopede
             t_BodyA = Loader.LoadTexture2D("sprites//player_body");
             t_BodyB = Loader.LoadTexture2D("sprites//player_bodyB");
 
-            Direction = Direction.Down;
+            Direction = Direction.Bottom;
 
             AbilityAmmo = new Dictionary<AbilityType, int>();
             AbilityAmmo.Add(AbilityType.Gun, 0);
@@ -229,7 +229,7 @@ namespace Octopede
                     indY = Tail[i - 1].YCoord;
                 }
                 Direction dirA = OctopedeGame.Instance.Board.DirectionBetweenCoords(Tail[i].XCoord, Tail[i].YCoord, indX, indY);
-                if (dirA != Direction.Null)
+                if (dirA != Direction.None)
                 {
                     Graphics.DrawSprite(t_BodyA, Tail[i].Position, Color.White, OctopedeGame.Instance.Board.CellSizeHalf, 1, OctopedeGame.Instance.Board.DirectionRadians[(int)dirA], 0.21f);
                 }
@@ -237,13 +237,13 @@ namespace Octopede
                 if (i != Tail.Count - 1)
                 {
                     Direction dirB = OctopedeGame.Instance.Board.DirectionBetweenCoords(Tail[i].XCoord, Tail[i].YCoord, Tail[i + 1].XCoord, Tail[i + 1].YCoord);
-                    if (dirB != Direction.Null)
+                    if (dirB != Direction.None)
                     {
                         Graphics.DrawSprite(body, Tail[i].Position, Color.White, OctopedeGame.Instance.Board.CellSizeHalf, 1, OctopedeGame.Instance.Board.DirectionRadians[(int)dirB], 0.22f);
                     }
                 }
 
-                if (dirA != Direction.Null)
+                if (dirA != Direction.None)
                 {
                     Vector2 v2 = OctopedeGame.Instance.Board.CoordTopLeftScreenPosition(Tail[i].XCoord, Tail[i].YCoord);
                     v2 += v2_OctSidePositions[(int)dirA] * OctopedeGame.Instance.Board.CellSizeHalf;
@@ -368,7 +368,7 @@ namespace Octopede
                         Sound.PlaySound("ability_quickstep");
                         break;
                     case AbilityType.Trap:
-                        OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.Null, ProjectileType.Trap, true);
+                        OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.None, ProjectileType.Trap, true);
                         Sound.PlaySound("ability_trap");
                         OctopedeGame.Instance.UpdateStat("ability_usestrap", 1);
                         break;
@@ -380,11 +380,11 @@ namespace Octopede
                                 OctopedeGame.Instance.UpdateStat("power_usesmissile", 1);
                                 switch (Direction)
                                 {
-                                    case Direction.Up:
+                                    case Direction.Top:
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord - 1, Pawn.YCoord + 1, Direction, ProjectileType.Penetration, true);
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord + 1, Pawn.YCoord + 1, Direction, ProjectileType.Penetration, true);
                                         break;
-                                    case Direction.UpRight:
+                                    case Direction.TopRight:
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord - 1, Pawn.YCoord, Direction, ProjectileType.Penetration, true);
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord + 1, Direction, ProjectileType.Penetration, true);
                                         break;
@@ -392,15 +392,15 @@ namespace Octopede
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord - 1, Pawn.YCoord - 1, Direction, ProjectileType.Penetration, true);
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord - 1, Pawn.YCoord + 1, Direction, ProjectileType.Penetration, true);
                                         break;
-                                    case Direction.DownRight:
+                                    case Direction.BottomRight:
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord - 1, Pawn.YCoord, Direction, ProjectileType.Penetration, true);
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord - 1, Direction, ProjectileType.Penetration, true);
                                         break;
-                                    case Direction.Down:
+                                    case Direction.Bottom:
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord - 1, Pawn.YCoord - 1, Direction, ProjectileType.Penetration, true);
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord + 1, Pawn.YCoord - 1, Direction, ProjectileType.Penetration, true);
                                         break;
-                                    case Direction.DownLeft:
+                                    case Direction.BottomLeft:
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord + 1, Pawn.YCoord, Direction, ProjectileType.Penetration, true);
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord - 1, Direction, ProjectileType.Penetration, true);
                                         break;
@@ -408,7 +408,7 @@ namespace Octopede
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord + 1, Pawn.YCoord - 1, Direction, ProjectileType.Penetration, true);
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord + 1, Pawn.YCoord + 1, Direction, ProjectileType.Penetration, true);
                                         break;
-                                    case Direction.UpLeft:
+                                    case Direction.TopLeft:
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord + 1, Pawn.YCoord, Direction, ProjectileType.Penetration, true);
                                         OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord + 1, Direction, ProjectileType.Penetration, true);
                                         break;
@@ -417,13 +417,13 @@ namespace Octopede
                                 break;
                             case PowerType.Shredder:
                                 OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.Left, ProjectileType.Shredder, true);
-                                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.DownLeft, ProjectileType.Shredder, true);
-                                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.UpLeft, ProjectileType.Shredder, true);
-                                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.Down, ProjectileType.Shredder, true);
-                                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.Up, ProjectileType.Shredder, true);
+                                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.BottomLeft, ProjectileType.Shredder, true);
+                                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.TopLeft, ProjectileType.Shredder, true);
+                                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.Bottom, ProjectileType.Shredder, true);
+                                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.Top, ProjectileType.Shredder, true);
                                 OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.Right, ProjectileType.Shredder, true);
-                                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.UpRight, ProjectileType.Shredder, true);
-                                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.DownRight, ProjectileType.Shredder, true);
+                                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.TopRight, ProjectileType.Shredder, true);
+                                OctopedeGame.Instance.CreateProjectile(Pawn.XCoord, Pawn.YCoord, Direction.BottomRight, ProjectileType.Shredder, true);
                                 Sound.PlaySound("power_shredder");
                                 OctopedeGame.Instance.UpdateStat("power_usesshredder", 1);
                                 break;

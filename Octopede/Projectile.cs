@@ -66,7 +66,7 @@ namespace Octopede
             Type = type;
 
             Direction = dir;
-            if (dir != Direction.Random) Pawn.Rotation = OctopedeGame.Instance.Board.DirectionRadians[(int)dir];
+            if (dir != Direction.None) Pawn.Rotation = OctopedeGame.Instance.Board.DirectionRadians[(int)dir];
 
             Pawn.Colour = Color.White;
 

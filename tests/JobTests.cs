@@ -242,7 +242,7 @@ namespace Octopede.Tests
         {
             OctopedeGame g = game.NewGame();
             game.ParkFood();
-            void Shoot() => g.CreateProjectile(g.Player.Pawn.XCoord, g.Player.Pawn.YCoord, Direction.Up, ProjectileType.Bullet, false);
+            void Shoot() => g.CreateProjectile(g.Player.Pawn.XCoord, g.Player.Pawn.YCoord, Direction.Top, ProjectileType.Bullet, false);
 
             game.Run(() => { for (int i = 0; i < 4; i++) g.Player.AteFood(); Shoot(); });
             game.Frames(2);

@@ -22,7 +22,7 @@ namespace Octopede.Menu
 			list_Items.Add(new MI_EffectsVolume(this, vPosition += ItemOffset));
 			list_Items.Add(new MI_ShowTutorial(this, vPosition += ItemOffset));
 
-			if (JalvaLin.Input.PrimaryPlayer != JalvaLin.Input.PlayerType.KeyboardMouse)
+			if (JalvaLin.Input.PrimaryPlayer != JalvaLin.Input.PlayerType.Keyboard)
 			{
 				list_Items.Add(new MI_SingleStick(this, vPosition += ItemOffset));
 			}
