@@ -337,7 +337,7 @@ namespace JalvaLin
 					direction = Direction.TopLeft;
 				}
 			}
-			else if (Settings.LeftStick8Dir == false)
+			else if (!Settings.LeftStick8Dir)
 			{
 				Vector2 RightStick = Input.gs_Current[(int)Input.PrimaryPlayer].ThumbSticks.Right;
 				Vector2 LeftStick = Input.gs_Current[(int)Input.PrimaryPlayer].ThumbSticks.Left;

@@ -27,7 +27,7 @@ namespace Octopede
 
         protected override void Step(GameTime gameTime)
         {
-            this.Direction = (Direction) (-1);
+            this.Direction = Direction.None;
             if (this.Active)
             {
                 if (this.i_StepsSinceShot > 0) this.i_StepsSinceShot--;
@@ -45,7 +45,7 @@ namespace Octopede
                     }
 
                     OctopedeGame.Instance.CreateProjectile(this.Pawn.XCoord, this.Pawn.YCoord, this.FireDirection, ProjectileType.Bullet, false);
-                    if (this.FireDirection != (Direction) (-1)) this.Pawn.Rotation = OctopedeGame.Instance.Board.DirectionRadians[(int) this.FireDirection];
+                    if (this.FireDirection != Direction.None) this.Pawn.Rotation = OctopedeGame.Instance.Board.DirectionRadians[(int) this.FireDirection];
                     i_StepsSinceShot = i_StepsPerShot;
                     Sound.PlaySound("ability_gun");
                 }

@@ -156,7 +156,7 @@ namespace Octopede
             if (E_Firewall.Obstructed(x, y - 1, false)) return false;
             if (E_Firewall.Obstructed(x + 1, y - 1, false)) return false;
             if (E_Firewall.Obstructed(x + 1, y, false)) return false;
-            if (E_Firewall.Obstructed(x + 1, (1 + y), false)) return false;
+            if (E_Firewall.Obstructed(x + 1, y + 1, false)) return false;
             if (E_Firewall.Obstructed(x, y + 1, false)) return false;
             if (E_Firewall.Obstructed(x - 1, y + 1, false)) return false;
             if (E_Firewall.Obstructed(x - 1, y, false)) return false;

@@ -70,7 +70,7 @@ namespace Octopede
                     else
                     {
                         b_Split = true;
-                        Direction = (Direction)( -1 );
+                        Direction = Direction.None;
 
                         int x = -1;
                         if ( b_GoingLeft )

@@ -993,7 +993,7 @@ namespace Octopede
                 }
             }
 
-            if (complete == true)
+            if (complete)
                 return true;
             else
                 throw new Exception("HOLY MOSES COULDN'T FIND A SAFE SPAWN AFTER 200 TRIES!");
