@@ -16,7 +16,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job1_StartsThroughLogoAndSplashToTheMainMenu_ByKeys()
+        public void StartsThroughLogoAndSplashToTheMainMenu_ByKeys()
         {
             Assert.Equal(new[] { Engine.GameState.Logo, Engine.GameState.Splash, Engine.GameState.Menu }, game.Start());
             Assert.IsType<MenuState>(game.Run(() => Engine.Instance.ActiveState));

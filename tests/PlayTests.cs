@@ -15,14 +15,14 @@ using Xunit;
 namespace Octopede.Tests
 {
     /// <summary>
-    /// One test per job of the game, jobs 2 to 16 (job 1 is in StartTests), each run through the real engine.
+    /// One test per thing the game does as a player plays it (the start is in StartTests), each run through the real engine.
     /// </summary>
     [Collection("Game")]
-    public class JobTests : IDisposable
+    public class PlayTests : IDisposable
     {
         private readonly GameFixture game;
 
-        public JobTests(GameFixture game)
+        public PlayTests(GameFixture game)
         {
             this.game = game;
         }
@@ -49,7 +49,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job2_MenuMovesOpensAndClosesSubPages_ByKeys()
+        public void MenuMovesOpensAndClosesSubPages_ByKeys()
         {
             MainPage main = game.MainMenu();
             game.Key("Down");
@@ -66,7 +66,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job3_OptionsAreSavedAndReadBack_ByKeys()
+        public void OptionsAreSavedAndReadBack_ByKeys()
         {
             MainPage main = game.MainMenu();
             game.Run(() => { Settings.MusicVolume = 1f; Settings.ShowTutorial = true; });
@@ -98,7 +98,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job4_StatsAreCreatedBlankAndShownByCategory_ByExecute()
+        public void StatsAreCreatedBlankAndShownByCategory_ByExecute()
         {
             MainPage main = game.MainMenu();
             File.Delete(GameFixture.DataFile("OctoStats.xml"));
@@ -123,7 +123,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job5_GameLoadsAndRunsWithFoodOnTheBoard_ByFastLoad()
+        public void GameLoadsAndRunsWithFoodOnTheBoard_ByFastLoad()
         {
             OctopedeGame g = game.NewGame();
             Assert.IsType<GameState>(game.Run(() => Engine.Instance.ActiveState));
@@ -135,7 +135,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job6_EatingFoodGrowsTailScoreBonusAndWave_ByHeadOnFood()
+        public void EatingFoodGrowsTailScoreBonusAndWave_ByHeadOnFood()
         {
             OctopedeGame g = game.NewGame();
             game.ParkFood();
@@ -151,7 +151,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job7_AbilitiesSpendAmmoOrTailAndFire_ByTryAbilityAndKeyR()
+        public void AbilitiesSpendAmmoOrTailAndFire_ByTryAbilityAndKeyR()
         {
             OctopedeGame g = game.NewGame();
             game.ParkFood();
@@ -185,7 +185,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job8_EachPickupKindTakesEffect_ByHeadCollision()
+        public void EachPickupKindTakesEffect_ByHeadCollision()
         {
             OctopedeGame g = game.NewGame();
             game.ParkFood();
@@ -220,7 +220,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job9_EnemyKilledByTheGunCountsInItsStat_ByTryAbility()
+        public void EnemyKilledByTheGunCountsInItsStat_ByTryAbility()
         {
             OctopedeGame g = game.NewGame();
             game.ParkFood();
@@ -238,7 +238,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job10_DamageCostsTailThenTheGameIsOver_ByEnemyBullets()
+        public void DamageCostsTailThenTheGameIsOver_ByEnemyBullets()
         {
             OctopedeGame g = game.NewGame();
             game.ParkFood();
@@ -256,7 +256,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job11_GameOverPageAndHighScoresMergedWithTheName_ByTypedName()
+        public void GameOverPageAndHighScoresMergedWithTheName_ByTypedName()
         {
             OctopedeGame g = game.NewGame();
             try
@@ -294,7 +294,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job12_PauseResumeAndBackToTheMenu_ByKeys()
+        public void PauseResumeAndBackToTheMenu_ByKeys()
         {
             game.NewGame();
             game.Key("Escape");
@@ -312,7 +312,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job13_ConsoleRunsTargetsBadTargetsHelpHiddenWordsAndClear_ByKeys()
+        public void ConsoleRunsTargetsBadTargetsHelpHiddenWordsAndClear_ByKeys()
         {
             OctopedeGame g = game.NewGame();
             game.Key("F1");
@@ -343,7 +343,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job14_TrialRules_NoNukeHalfAmmoDemoTimeAndNoMerge()
+        public void TrialRules_NoNukeHalfAmmoDemoTimeAndNoMerge()
         {
             OctopedeGame g = game.NewGame();
             Assert.True(game.Run(() => Guide.IsTrialMode));
@@ -380,7 +380,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job15_BloomChangesTheFrame_ByShowBloomRun()
+        public void BloomChangesTheFrame_ByShowBloomRun()
         {
             game.MainMenu();
             string message = "";
@@ -404,7 +404,7 @@ namespace Octopede.Tests
         }
 
         [Fact]
-        public void Job16_SoundBanksLoadAndTheMenuMusicCuePlays()
+        public void SoundBanksLoadAndTheMenuMusicCuePlays()
         {
             game.MainMenu();
             Assert.True(game.Run(() => Sound.Loaded));
